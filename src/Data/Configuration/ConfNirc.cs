@@ -1,0 +1,7 @@
+namespace Nirc.Data.Configuration
+{
+    public class ConfNirc
+    {
+
+    }
+}

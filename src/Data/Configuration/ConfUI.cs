@@ -1,0 +1,6 @@
+namespace Nirc.Data.Configuration
+{
+    public class ConfUI
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Nirc.Data.Configuration
+{
+    public class Config
+    {
+        ConfUI _ui;
+        ConfNirc _nirc;
+        ConfIrc _irc;
+    }
+}
