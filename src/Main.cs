@@ -93,6 +93,7 @@ namespace Nirc
             active.OnWindow += new UI.Client.eOnWindow(active_OnWindow);
             active.OnConnected += new UI.Client.eOnConnected(active_OnConnected);
             active.OnDisconnected += new UI.Client.eOnDisconnected(active_OnDisconnected);
+            active.Connect();
         }
         #endregion
 
@@ -244,6 +245,7 @@ namespace Nirc
                 _confNet = new Data.ConfNet();
                 _confNet.ShowDialog();
             }
+            UpdateNetworks();
         }
         void Network_Click(object sender, EventArgs e)
         {
@@ -335,6 +337,7 @@ namespace Nirc
 
         void active_OnDisconnected()
         {
+            ButtonConnect.Image = Data.Theme.Theme.Image.ConnectionNo;
         }
 
         /// <summary>

@@ -4,6 +4,7 @@ using Nirc.IRC;
 using Nirc.UI.Controls;
 using Nirc.UI.Context;
 using System.Windows.Forms;
+using ListControl = Nirc.UI.Controls.ListControl;
 
 namespace Nirc.UI
 {

@@ -2,6 +2,7 @@ using System;
 
 using Nirc.Data;
 using Nirc.UI.Forms;
+using Net = Nirc.Data.Net;
 
 namespace Nirc.UI {
   /// <summary>
@@ -36,13 +37,12 @@ namespace Nirc.UI {
     #endregion [private]
  
     /// <summary>
-    /// Construction starts connecting at once, so every handler must already be wired by init()
-    /// before Connect() launches the worker thread.
+    /// Construction does not connect: the owner calls Connect() once it has shown the status
+    /// window and subscribed to the client's events.
     /// </summary>
     public Client(Net.objNet net) {
       _net = net;
       init();
-      Connect();
     }
 
     public void Close() {
@@ -50,7 +50,7 @@ namespace Nirc.UI {
     }
 
     public void Connect() {
-      if (_net != null && _net.Host != null) {
+      if (_net != null && (_server != null || _net.Host != null)) {
         tWorker = new System.Threading.Thread(tConnect);
         tWorker.Start();
       }
@@ -97,8 +97,8 @@ namespace Nirc.UI {
       if (_net != null) {
         // if nick && name > Login
         if (_net.Nick != null && _net.Nick != "") {
-          if (_net.Name != null && _net.Name != "") {
-            makeLogin(_net.Nick, _net.Name);
+          if (_net.RealName != null && _net.RealName != "") {
+            makeLogin(_net.Nick, _net.RealName);
           } else {
             showLogin();
           }
@@ -126,6 +126,7 @@ namespace Nirc.UI {
       _stat.OnNick += new WindowStandart.eOnNick(w_OnNick);
       _stat.OnServer += new WindowStandart.eOnServer(w_OnServer);
       _stat.OnText += new WindowStandart.eOnText(w_OnText);
+      _stat.OnQuery += new WindowStandart.eOnQuery(w_OnOpenQuery);
 
       irc();
     }
@@ -178,7 +179,7 @@ namespace Nirc.UI {
     /// handler below fires off the UI thread.
     /// </summary>
     private void tConnect() {
-      _irc.Connect(_net.Host, _net.Port);
+      _irc.Connect(_server != null ? _server : _net.Host, _net.Port);
       _irc.Listen();
     }
 
@@ -255,6 +256,7 @@ namespace Nirc.UI {
       w.OnServer += new WindowStandart.eOnServer(w_OnServer);
       w.OnText += new WindowStandart.eOnText(w_OnText);
       w.OnClose += new WindowStandart.eOnClose(w_OnClose);
+      w.OnQuery += new WindowStandart.eOnQuery(w_OnOpenQuery);
       w.OnOpenQuery += new WindowChan.eOnOpenQuery(w_OnOpenQuery);
       w.OnChanAction += new WindowChan.eOnChanAction(w_OnChanAction);
     }
@@ -267,6 +269,7 @@ namespace Nirc.UI {
       w.OnServer += new WindowStandart.eOnServer(w_OnServer);
       w.OnText += new WindowStandart.eOnText(w_OnText);
       w.OnClose += new WindowStandart.eOnClose(w_OnClose);
+      w.OnQuery += new WindowStandart.eOnQuery(w_OnOpenQuery);
     }
 
     public void WindowRem(string name) {
@@ -536,6 +539,7 @@ namespace Nirc.UI {
     #region [status events]
 
     private void _irc_OnDisconnected(object sender, EventArgs e) {
+      _stat.ConNo();
       fireOnDisconnected();
     }
 
@@ -635,7 +639,7 @@ namespace Nirc.UI {
               break;
             case Nirc.IRC.MessageType.Action:
               _irc.SendMessage(Meebey.SmartIrc4net.SendType.Action, msg.WhereTo, msg.Message);
-              mess = Nirc.Data.iText.OnQueryAction(msg.WhereTo, msg.Message);
+              mess = Nirc.Data.iText.OnQueryAction(_irc.Nickname, msg.Message);
               break;
             case Nirc.IRC.MessageType.Notice:
               _irc.SendMessage(Meebey.SmartIrc4net.SendType.Notice, msg.WhereTo, msg.Message);
@@ -654,8 +658,8 @@ namespace Nirc.UI {
     }
 
     /// <summary>
-    /// The server name is stored but Connect() still uses _net.Host and _net.Port. A new thread
-    /// starts even if one is already running.
+    /// Connects to the server typed, on the profile's port. A new thread starts even if one is
+    /// already running.
     /// </summary>
     private void w_OnServer(string server) {
       _server = server;
@@ -695,8 +699,8 @@ namespace Nirc.UI {
     }
 
     /// <summary>
-    /// Only op, deop, voice, devoice and kick send anything. The other actions are accepted and do
-    /// nothing.
+    /// Op, deop, voice, devoice, kick and ban (nick!*@*) send their MODE or KICK; version, finger,
+    /// time and ping send that CTCP request to the nick. Whois, notify and ignore do nothing.
     /// </summary>
     private void w_OnChanAction(string chan, string nick, Nirc.IRC.ChanAction action) {
       if (_irc.IsConnected && _irc.IsRegistered) {
@@ -715,15 +719,19 @@ namespace Nirc.UI {
           // ctcp
           // version
           case Nirc.IRC.ChanAction.Version:
+            _irc.SendMessage(Meebey.SmartIrc4net.SendType.CtcpRequest, nick, "VERSION");
             break;
           // finger
           case Nirc.IRC.ChanAction.Finger:
+            _irc.SendMessage(Meebey.SmartIrc4net.SendType.CtcpRequest, nick, "FINGER");
             break;
           // time
           case Nirc.IRC.ChanAction.Time:
+            _irc.SendMessage(Meebey.SmartIrc4net.SendType.CtcpRequest, nick, "TIME");
             break;
           // ping
           case Nirc.IRC.ChanAction.Ping:
+            _irc.SendMessage(Meebey.SmartIrc4net.SendType.CtcpRequest, nick, "PING");
             break;
 
           // actions
@@ -749,6 +757,7 @@ namespace Nirc.UI {
             break;
           // ban
           case Nirc.IRC.ChanAction.Ban:
+            _irc.Ban(chan, nick + "!*@*");
             break;
         }
       }

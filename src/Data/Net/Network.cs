@@ -447,6 +447,12 @@ namespace Nirc.Data.Net
 
 		#region Properties
 
+		public static NetCollection Net
+		{
+			get { return _net; }
+			set { _net = value; }
+		}
+
 		public static ChanCollection Chan
 		{
 			get { return _chan; }

@@ -1,0 +1,11 @@
+namespace Nirc.IRC
+{
+    public enum MessageType
+    {
+        Message,
+        Action,
+        Notice,
+        CtcpReply,
+        CtcpRequest
+    }
+}

@@ -1,0 +1,10 @@
+namespace Nirc.UI
+{
+    public enum UserType
+    {
+        Regular,
+        Voice,
+        Op,
+        OpVoice
+    }
+}

@@ -1,0 +1,8 @@
+namespace Nirc.UI
+{
+    public enum WindowType
+    {
+        Channel,
+        Query
+    }
+}

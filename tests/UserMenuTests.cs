@@ -1,0 +1,79 @@
+using System.Windows.Forms;
+using Nirc.UI;
+using Nirc.UI.Context;
+using Xunit;
+
+namespace Nirc.Tests
+{
+    public class UserMenuTests
+    {
+        [Fact]
+        public void OpAndBanReachTheServerAndADoubleClickOpensAQuery()
+        {
+            string nick = Env.Unique("n");
+            string chan = Env.Unique("#c");
+            Env.Start(Env.Profile("Local", nick, "Real Name", chan));
+            Main main = Env.Open();
+            using (Peer peer = new Peer())
+            {
+                try
+                {
+                    peer.Send("JOIN " + chan);
+                    peer.WaitFor(" 366 ");
+                    Client client = Env.Connect(main, "Local");
+                    Assert.True(Env.Pump(delegate { return Env.Chan(client, chan) != null; }));
+                    WindowChan w = Env.Chan(client, chan);
+                    peer.Send("MODE " + chan + " +o " + nick);
+                    peer.Send("MODE " + chan + " -o " + peer.Nick);
+                    ListView list = Env.Field<ListView>(w, "_list");
+                    Assert.True(Env.Pump(delegate { return w.Me.Type == UserType.Op && list.FindItemWithText(peer.Nick) != null && list.FindItemWithText(peer.Nick).Group.Header == "Regular"; }));
+                    list.FindItemWithText(peer.Nick).Selected = true;
+                    Click(list, "Op");
+                    peer.WaitFor("MODE " + chan + " +o " + peer.Nick);
+                    Assert.True(Env.Pump(delegate { return list.FindItemWithText(peer.Nick).Group.Header == "Op"; }));
+                    list.FindItemWithText(peer.Nick).Selected = true;
+                    Click(list, "Ban");
+                    peer.WaitFor("MODE " + chan + " +b " + peer.Nick + "!*@*");
+
+                    Env.Call(list, "OnMouseDoubleClick", new MouseEventArgs(MouseButtons.Left, 2, 1, 1, 0));
+                    Assert.True(Env.Pump(delegate { return Env.Query(client, peer.Nick) != null; }));
+                }
+                finally
+                {
+                    main.Close();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Right-clicks the selected member and clicks the Control entry named.
+        /// </summary>
+        private static void Click(ListView list, string entry)
+        {
+            Env.Call(list, "OnMouseClick", new MouseEventArgs(MouseButtons.Right, 1, 1, 1, 0));
+            ContextUser menu = Env.Field<ContextUser>(list, "_con");
+            foreach (ToolStripItem it in ((ToolStripMenuItem)menu.Items[4]).DropDownItems)
+                if (it.Text == entry) it.PerformClick();
+            menu.Close();
+        }
+
+        [Fact]
+        public void ControlOffersTheRightsByRankAndOnlyToAnOp()
+        {
+            Env.Start(null);
+            User op = new User("me", UserType.Op);
+            Assert.Equal(new[] { "Op", "Voice", "", "Kick", "Ban" }, Entries(new ContextUser(new User("a"), op)));
+            Assert.Equal(new[] { "Deop", "Devoice", "", "Kick", "Ban" }, Entries(new ContextUser(new User("@+a"), op)));
+            Assert.Equal(new[] { "Op", "Devoice", "", "Kick", "Ban" }, Entries(new ContextUser(new User("+a"), op)));
+            Assert.False(new ContextUser(new User("a"), new User("me", UserType.Voice)).Items[4].Enabled);
+        }
+
+        private static string[] Entries(ContextUser menu)
+        {
+            ToolStripItemCollection items = ((ToolStripMenuItem)menu.Items[4]).DropDownItems;
+            string[] texts = new string[items.Count];
+            for (int i = 0; i < items.Count; i++) texts[i] = items[i].Text ?? "";
+            return texts;
+        }
+    }
+}
