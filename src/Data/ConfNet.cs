@@ -141,9 +141,11 @@ namespace Nirc.Data
             {
                 return "A network named \"" + name + "\" already exists.";
             }
+            // VerifyName lets "a:b" through, but CreateElement reads it as prefix "a" and the file
+            // then holds only "b"; VerifyNCName also refuses the colon.
             try
             {
-                System.Xml.XmlConvert.VerifyName(name);
+                System.Xml.XmlConvert.VerifyNCName(name);
             }
             catch (System.Xml.XmlException)
             {
@@ -201,20 +203,23 @@ namespace Nirc.Data
 
         /// <summary>
         /// A rename in the grid is held to the same rules as Add, else the old name comes back.
+        /// The list still holds the old name; Mono's OldValue already gives the new one.
         /// </summary>
         private void _grid_PropertyValueChanged(object s, PropertyValueChangedEventArgs e)
         {
             objNet net = _grid.SelectedObject as objNet;
-            if (net != null && e.ChangedItem.PropertyDescriptor != null && e.ChangedItem.PropertyDescriptor.Name == "Name")
+            int i = _list.SelectedIndex;
+            if (net != null && i >= 0 && e.ChangedItem.PropertyDescriptor != null && e.ChangedItem.PropertyDescriptor.Name == "Name")
             {
-                string why = Refuse(net.Name, e.OldValue as string);
+                string old = (string)_list.Items[i];
+                string why = Refuse(net.Name, old);
                 if (why != null)
                 {
-                    net.Name = e.OldValue as string;
+                    net.Name = old;
                     _grid.Refresh();
                     MessageBox.Show(this, why, "Networks", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 }
-                _list.Items[_list.SelectedIndex] = net.Name;
+                _list.Items[i] = net.Name;
             }
         }
 
