@@ -52,15 +52,9 @@ namespace System.Windows.Forms
     public class HtmlDocument
     {
         private static readonly Regex _bodyTag = new Regex(@"<body\b[^>]*>", RegexOptions.IgnoreCase);
-        // Skips text, closing tags and comments, then takes one whole element: empty, self-closed,
-        // or up to its own closing tag (same-name elements nested inside are counted).
-        private static readonly Regex _element = new Regex(@"\G(?:[^<]|<(?![a-z])[^>]*>)*"
-            + @"(<(?:br|hr|img|input|meta|link)\b[^>]*>|<([a-z]\w*)\b[^>]*?(?:/>|>"
-            + @"(?:(?<open><\2\b[^>]*>)|(?<-open></\2\s*>)|[\s\S])*?(?(open)(?!))</\2\s*>))", RegexOptions.IgnoreCase);
-        private static readonly Regex _hidden = new Regex(@"^<(style|script|meta|link|title)\b", RegexOptions.IgnoreCase);
+        private static readonly Regex _element = new Regex(@"<(\w+)\b[^>]*>[\s\S]*?</\1\s*>", RegexOptions.IgnoreCase);
         private readonly ListBox _list;
         private readonly HtmlElement _body;
-        private string _pending = "";
         private bool _inBody;
 
         internal HtmlDocument(ListBox list)
@@ -73,33 +67,29 @@ namespace System.Windows.Forms
         public HtmlElement Body { get { return _body; } }
         public HtmlWindow Window { get { return new HtmlWindow(_list); } }
 
-        // Each whole element written after the body tag becomes a child of the body (and a line
-        // unless hidden); text between elements is dropped, an element written in parts waits for its end.
+        // Each element written after the body tag becomes a child of the body, and a line unless it
+        // is the style sheet.
         public void Write(string html)
         {
-            _pending += html;
             if (!_inBody)
             {
-                Match body = _bodyTag.Match(_pending);
+                Match body = _bodyTag.Match(html);
                 if (!body.Success)
                 {
                     return;
                 }
-                _pending = _pending.Substring(body.Index + body.Length);
+                html = html.Substring(body.Index + body.Length);
                 _inBody = true;
             }
-            int end = 0;
-            for (Match m = _element.Match(_pending); m.Success; m = m.NextMatch())
+            foreach (Match m in _element.Matches(html))
             {
-                HtmlElement element = new HtmlElement(_list, _body, m.Groups[1].Value);
+                HtmlElement element = new HtmlElement(_list, _body, m.Value);
                 _body.Children.Items.Add(element);
-                if (!_hidden.IsMatch(m.Groups[1].Value))
+                if (!m.Groups[1].Value.Equals("style", StringComparison.OrdinalIgnoreCase))
                 {
                     _list.Items.Add(element);
                 }
-                end = m.Index + m.Length;
             }
-            _pending = _pending.Substring(end);
         }
 
         internal void OnClick()
@@ -160,15 +150,14 @@ namespace System.Windows.Forms
             get { return _parent != null ? Rectangle.Empty : new Rectangle(0, 0, Math.Max(0, _list.ClientSize.Width), _list.Items.Count * _list.ItemHeight); }
         }
 
-        // The shown text: tags stripped, white space collapsed, entities decoded. Setting "" removes the element.
+        // The shown text: tags stripped, entities decoded. Setting "" removes the element.
         public string OuterHtml
         {
             get { return _html; }
             set
             {
                 _html = value ?? "";
-                string text = Regex.Replace(Regex.Replace(_html, @"<br\b[^>]*>", " ", RegexOptions.IgnoreCase), "<[^>]*>", "");
-                _text = WebUtility.HtmlDecode(Regex.Replace(text, @"\s+", " ").Trim());
+                _text = WebUtility.HtmlDecode(Regex.Replace(_html, "<[^>]*>", "").Trim());
                 if (_html.Length == 0 && _parent != null)
                 {
                     _parent.Children.Items.Remove(this);
