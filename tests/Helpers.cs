@@ -117,6 +117,16 @@ namespace Nirc.Tests
         }
 
         /// <summary>
+        /// Connects to the profile "Local" and waits for the window of its channel.
+        /// </summary>
+        public static UI.Client Joined(Main main, string chan)
+        {
+            UI.Client client = Connect(main, "Local");
+            Assert.True(Pump(delegate { return Chan(client, chan) != null; }), "no window for " + chan);
+            return client;
+        }
+
+        /// <summary>
         /// Types a line into a window's input line and presses Enter.
         /// </summary>
         public static void Type(UI.Controls.TextControl input, string line)

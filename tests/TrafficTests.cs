@@ -17,8 +17,7 @@ namespace Nirc.Tests
             {
                 try
                 {
-                    Client client = Env.Connect(main, "Local");
-                    Assert.True(Env.Pump(delegate { return Env.Chan(client, chan) != null; }));
+                    Client client = Env.Joined(main, chan);
                     peer.Send("JOIN " + chan);
                     Assert.True(Env.Pump(delegate { return Env.Members(Env.Chan(client, chan)).Count == 2; }));
                     peer.Send("PRIVMSG " + chan + " :hi <b>all</b>");
@@ -54,8 +53,7 @@ namespace Nirc.Tests
             {
                 try
                 {
-                    Client client = Env.Connect(main, "Local");
-                    Assert.True(Env.Pump(delegate { return Env.Chan(client, chan) != null; }));
+                    Client client = Env.Joined(main, chan);
                     peer.Send("JOIN " + chan);
                     Assert.True(Env.Pump(delegate { return Env.Members(Env.Chan(client, chan)).Count == 2; }));
                     Assert.DoesNotContain("joined", Env.Html(Env.Chan(client, chan)));
@@ -80,8 +78,7 @@ namespace Nirc.Tests
                 {
                     peer.Send("JOIN " + chan);
                     peer.WaitFor(" 366 ");
-                    Client client = Env.Connect(main, "Local");
-                    Assert.True(Env.Pump(delegate { return Env.Chan(client, chan) != null; }));
+                    Client client = Env.Joined(main, chan);
                     WindowChan w = Env.Chan(client, chan);
                     peer.Send("KICK " + chan + " " + nick + " :out");
                     Assert.True(Env.Pump(delegate { return w.Form.IsDisposed && Env.Chan(client, chan) == null; }));

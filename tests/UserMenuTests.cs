@@ -20,8 +20,7 @@ namespace Nirc.Tests
                 {
                     peer.Send("JOIN " + chan);
                     peer.WaitFor(" 366 ");
-                    Client client = Env.Connect(main, "Local");
-                    Assert.True(Env.Pump(delegate { return Env.Chan(client, chan) != null; }));
+                    Client client = Env.Joined(main, chan);
                     WindowChan w = Env.Chan(client, chan);
                     peer.Send("MODE " + chan + " +o " + nick);
                     peer.Send("MODE " + chan + " -o " + peer.Nick);

@@ -19,8 +19,7 @@ namespace Nirc.Tests
                 {
                     peer.Send("JOIN " + chan);
                     peer.WaitFor(" 366 ");
-                    Client client = Env.Connect(main, "Local");
-                    Assert.True(Env.Pump(delegate { return Env.Chan(client, chan) != null; }));
+                    Client client = Env.Joined(main, chan);
                     Env.Chan(client, chan).Form.Close();
                     peer.WaitFor(":" + nick + "!");
                     peer.WaitFor("PART " + chan);

@@ -102,9 +102,12 @@ namespace Meebey.SmartIrc4net
         public string Who { get; }
     }
 
-    public class KickEventArgs : IrcEventArgs
+    /// <summary>
+    /// Who did something to whom in a channel: the base of the kick and rank events.
+    /// </summary>
+    public class TargetEventArgs : IrcEventArgs
     {
-        internal KickEventArgs(IrcMessageData data, string channel, string who, string whom) : base(data)
+        internal TargetEventArgs(IrcMessageData data, string channel, string who, string whom) : base(data)
         {
             Channel = channel;
             Who = who;
@@ -116,60 +119,39 @@ namespace Meebey.SmartIrc4net
         public string Whom { get; }
     }
 
-    public class OpEventArgs : IrcEventArgs
+    public class KickEventArgs : TargetEventArgs
     {
-        internal OpEventArgs(IrcMessageData data, string channel, string who, string whom) : base(data)
+        internal KickEventArgs(IrcMessageData data, string channel, string who, string whom) : base(data, channel, who, whom)
         {
-            Channel = channel;
-            Who = who;
-            Whom = whom;
         }
-
-        public string Channel { get; }
-        public string Who { get; }
-        public string Whom { get; }
     }
 
-    public class DeopEventArgs : IrcEventArgs
+    public class OpEventArgs : TargetEventArgs
     {
-        internal DeopEventArgs(IrcMessageData data, string channel, string who, string whom) : base(data)
+        internal OpEventArgs(IrcMessageData data, string channel, string who, string whom) : base(data, channel, who, whom)
         {
-            Channel = channel;
-            Who = who;
-            Whom = whom;
         }
-
-        public string Channel { get; }
-        public string Who { get; }
-        public string Whom { get; }
     }
 
-    public class VoiceEventArgs : IrcEventArgs
+    public class DeopEventArgs : TargetEventArgs
     {
-        internal VoiceEventArgs(IrcMessageData data, string channel, string who, string whom) : base(data)
+        internal DeopEventArgs(IrcMessageData data, string channel, string who, string whom) : base(data, channel, who, whom)
         {
-            Channel = channel;
-            Who = who;
-            Whom = whom;
         }
-
-        public string Channel { get; }
-        public string Who { get; }
-        public string Whom { get; }
     }
 
-    public class DevoiceEventArgs : IrcEventArgs
+    public class VoiceEventArgs : TargetEventArgs
     {
-        internal DevoiceEventArgs(IrcMessageData data, string channel, string who, string whom) : base(data)
+        internal VoiceEventArgs(IrcMessageData data, string channel, string who, string whom) : base(data, channel, who, whom)
         {
-            Channel = channel;
-            Who = who;
-            Whom = whom;
         }
+    }
 
-        public string Channel { get; }
-        public string Who { get; }
-        public string Whom { get; }
+    public class DevoiceEventArgs : TargetEventArgs
+    {
+        internal DevoiceEventArgs(IrcMessageData data, string channel, string who, string whom) : base(data, channel, who, whom)
+        {
+        }
     }
 
     public class NickChangeEventArgs : IrcEventArgs
