@@ -42,6 +42,9 @@ namespace Nirc.Tests
 
                     Env.Type(w.Text, "/query " + peer.Nick);
                     Assert.True(Env.Pump(delegate { return Env.Query(client, peer.Nick) != null; }));
+                    Env.Type(Env.Query(client, peer.Nick).Text, "/me grins");
+                    peer.WaitFor("PRIVMSG " + peer.Nick + " :\u0001ACTION grins\u0001");
+                    Assert.Contains("* " + nick + " grins", Env.Html(Env.Query(client, peer.Nick)));
                 }
                 finally
                 {

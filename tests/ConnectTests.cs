@@ -29,9 +29,9 @@ namespace Nirc.Tests
         }
 
         [Fact]
-        public void WithoutANickTheLoginWindowAsksAndCancelDisconnects()
+        public void WithoutARealNameTheLoginWindowAsksAndCancelDisconnects()
         {
-            Env.Start(Env.Profile("Local", null, null, null));
+            Env.Start(Env.Profile("Local", Env.Unique("n"), null, null));
             Main main = Env.Open();
             try
             {
