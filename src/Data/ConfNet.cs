@@ -182,10 +182,6 @@ namespace Nirc.Data
                 MessageBox.Show(this, why, "Networks", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;
             }
-            if (Network.Net == null)
-            {
-                Network.Net = new NetCollection();
-            }
             Network.Net.Add(new objNet(name));
             _newName.Text = "";
             Fill(name);
