@@ -19,8 +19,7 @@ namespace Nirc.Tests
             {
                 try
                 {
-                    peer.Send("JOIN " + chan);
-                    peer.WaitFor(" 366 ");
+                    peer.Join(chan);
                     Env.Field<System.Windows.Forms.ToolStripDropDownButton>(main, "ButtonConnect").DropDownItems[0].PerformClick();
                     Client client = Env.Field<Client>(main, "active");
                     Meebey.SmartIrc4net.IrcClient irc = Env.Field<Meebey.SmartIrc4net.IrcClient>(client, "_irc");

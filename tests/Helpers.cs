@@ -208,6 +208,15 @@ namespace Nirc.Tests
         }
 
         /// <summary>
+        /// Joins the channel and waits for its names: the first to join is its operator.
+        /// </summary>
+        public void Join(string chan)
+        {
+            Send("JOIN " + chan);
+            WaitFor(" 366 ");
+        }
+
+        /// <summary>
         /// The first line received that holds part, pumping the program's message loop meanwhile.
         /// </summary>
         public string WaitFor(string part, int ms = 15000)

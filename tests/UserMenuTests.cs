@@ -18,8 +18,7 @@ namespace Nirc.Tests
             {
                 try
                 {
-                    peer.Send("JOIN " + chan);
-                    peer.WaitFor(" 366 ");
+                    peer.Join(chan);
                     Client client = Env.Joined(main, chan);
                     WindowChan w = Env.Chan(client, chan);
                     peer.Send("MODE " + chan + " +o " + nick);

@@ -17,8 +17,7 @@ namespace Nirc.Tests
             {
                 try
                 {
-                    peer.Send("JOIN " + chan);
-                    peer.WaitFor(" 366 ");
+                    peer.Join(chan);
                     Client client = Env.Joined(main, chan);
                     Env.Chan(client, chan).Form.Close();
                     peer.WaitFor(":" + nick + "!");
