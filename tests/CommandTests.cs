@@ -44,6 +44,9 @@ namespace Nirc.Tests
                     Env.Type(Env.Query(client, peer.Nick).Text, "/me grins");
                     peer.WaitFor("PRIVMSG " + peer.Nick + " :\u0001ACTION grins\u0001");
                     Assert.Contains("* " + nick + " grins", Env.Html(Env.Query(client, peer.Nick)));
+                    Env.Type(Env.Query(client, peer.Nick).Text, "/notice psst");
+                    peer.WaitFor("NOTICE " + peer.Nick + " :psst");
+                    Assert.Contains("-" + nick + "- psst", Env.Html(Env.Query(client, peer.Nick)));
                 }
                 finally
                 {
@@ -62,8 +65,10 @@ namespace Nirc.Tests
             string login = null;
             text.OnText += delegate (MessageData m) { sent.Add(m); };
             text.OnLogin += delegate (string n, string r) { login = n + "|" + r; };
+            text.OnJoin += delegate (string c) { sent.Add(null); };
             Env.Type(text, "   ");
             Env.Type(text, "/join");
+            Env.Type(text, "/msg bob secret words");
             Assert.Empty(sent);
             Env.Type(text, "/login me My Real Name");
             Assert.Equal("me|My Real Name", login);

@@ -43,6 +43,34 @@ namespace Nirc.Tests
             }
         }
 
+        [Fact]
+        public void InAChannelWeCreateTheMenuOpsAMemberByItsNewNick()
+        {
+            string chan = Env.Unique("#c");
+            Env.Start(Env.Profile("Local", Env.Unique("n"), "Real Name", chan));
+            Main main = Env.Open();
+            using (Peer peer = new Peer())
+            {
+                try
+                {
+                    WindowChan w = Env.Chan(Env.Joined(main, chan), chan);
+                    Assert.True(Env.Pump(delegate { return w.Me.Type == UserType.Op; }));
+                    peer.Join(chan);
+                    string renamed = Env.Unique("r");
+                    peer.Send("NICK " + renamed);
+                    ListView list = Env.Field<ListView>(w, "_list");
+                    Assert.True(Env.Pump(delegate { return list.FindItemWithText(renamed) != null; }));
+                    list.FindItemWithText(renamed).Selected = true;
+                    Click(list, "Op");
+                    peer.WaitFor("MODE " + chan + " +o " + renamed);
+                }
+                finally
+                {
+                    main.Close();
+                }
+            }
+        }
+
         /// <summary>
         /// Right-clicks the selected member and clicks the Control entry named.
         /// </summary>

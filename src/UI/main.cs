@@ -407,6 +407,7 @@ namespace Nirc.UI {
 
     private void _irc_OnNames(object sender, Meebey.SmartIrc4net.NamesEventArgs e) {
       WindowListFill(e.Channel, e.UserList);
+      WindowMe(e.Channel, new User(_irc.Nickname, User.GetType(_irc.GetChannelUser(e.Channel, _irc.Nickname))));
     }
 
     private void _irc_OnChannelNotice(object sender, Meebey.SmartIrc4net.IrcEventArgs e) {
@@ -643,7 +644,7 @@ namespace Nirc.UI {
               break;
             case Nirc.IRC.MessageType.Notice:
               _irc.SendMessage(Meebey.SmartIrc4net.SendType.Notice, msg.WhereTo, msg.Message);
-              mess = Nirc.Data.iText.OnQueryNotice(msg.WhereTo, msg.Message);
+              mess = Nirc.Data.iText.OnQueryNotice(_irc.Nickname, msg.Message);
               break;
             case Nirc.IRC.MessageType.CtcpReply:
               _irc.SendMessage(Meebey.SmartIrc4net.SendType.CtcpReply, msg.WhereTo, msg.Message);

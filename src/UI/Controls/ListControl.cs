@@ -155,6 +155,7 @@ namespace Nirc.UI.Controls
                 if (item != null)
                 {
                     item.Text = nock;
+                    ((User)item.Tag).Nick = nock;
                 }
             }
             else

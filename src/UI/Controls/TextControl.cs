@@ -4,8 +4,8 @@ using Nirc.IRC;
 namespace Nirc.UI.Controls
 {
     /// <summary>
-    /// The input line of a window. Enter sends the line: a command raises its event, anything else
-    /// is a message to WhereTo.
+    /// The input line of a window. Enter sends the line: a command raises its event, an unknown
+    /// command sends nothing, and a line without a leading "/" is a message to WhereTo.
     /// </summary>
     public class TextControl : TextBox
     {
@@ -90,9 +90,6 @@ namespace Nirc.UI.Controls
                     break;
                 case "/ctcpreply":
                     fireOnText(arg, MessageType.CtcpReply);
-                    break;
-                default:
-                    fireOnText(line, MessageType.Message);
                     break;
             }
         }
