@@ -21,6 +21,16 @@ namespace Nirc.Tests
                 Assert.Equal(nick, Env.Members(Env.Chan(client, chan))[0].Text);
                 Assert.Equal(4, client.Net.Connected);
                 Assert.Same(Data.Theme.Theme.Image.ConnectionYes, Env.Field<ToolStripDropDownButton>(main, "ButtonConnect").Image);
+
+                // /server ends the connection and closes its windows, then connects and joins anew.
+                string other = Env.Unique("#c");
+                Env.Type(client.Status.Text, "/join " + other);
+                Assert.True(Env.Pump(delegate { return Env.Chan(client, other) != null; }));
+                WindowChan w = Env.Chan(client, chan);
+                Env.Type(w.Text, "/server 127.0.0.1");
+                Assert.True(w.Form.IsDisposed && Env.Chan(client, other) == null);
+                Assert.True(Env.Pump(delegate { return Env.Chan(client, chan) != null && Env.Members(Env.Chan(client, chan)).Count == 1; }));
+                Assert.Equal(5, client.Net.Connected);
             }
             finally
             {

@@ -172,9 +172,9 @@ namespace Nirc.Tests
         private List<string> _lines = new List<string>();
         public string Nick;
 
-        public Peer()
+        public Peer(string nick = null)
         {
-            Nick = Env.Unique("p");
+            Nick = nick ?? Env.Unique("p");
             _tcp = new TcpClient("127.0.0.1", Env.Port);
             _out = new StreamWriter(_tcp.GetStream(), new UTF8Encoding(false));
             _out.NewLine = "\r\n";

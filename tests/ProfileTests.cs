@@ -14,8 +14,10 @@ namespace Nirc.Tests
                 + "<Chan><n0><Chan>#a</Chan><Auto>True</Auto></n0><n1><Chan>#b</Chan><Auto>False</Auto></n1></Chan>"
                 + "<Conf><Nick>nick</Nick><Nock>nock</Nock><Name>Real Name</Name><HideJoin>True</HideJoin><HidePart>False</HidePart></Conf>"
                 + "<Stat><Connected>7</Connected></Stat></Net1></Networks><Chan><n0><Chan>#global</Chan><Auto>False</Auto></n0></Chan></Root>");
+            Network.Net.Add(new objNet("2nd Net"));
             Network.Save();
             Network.Read();
+            Assert.NotNull(Network.GetNet("2nd Net"));
             objNet n = Network.GetNet("Net1");
             Assert.Equal(2, n.Serv.Count);
             Assert.Equal("irc.one", n.Serv[0].Host);
@@ -49,15 +51,15 @@ namespace Nirc.Tests
                     Data.ConfNet dialog = Env.Field<Data.ConfNet>(main, "_confNet");
                     if (dialog == null || !dialog.Visible) return;
                     timer.Stop();
-                    dialog.Controls.Find("NewName", true)[0].Text = "Local";
+                    dialog.Controls.Find("NewName", true)[0].Text = "My Net";
                     ((Button)dialog.Controls.Find("Add", true)[0]).PerformClick();
                     dialog.Close();
                 };
                 timer.Start();
                 ToolStripDropDownButton connect = Env.Field<ToolStripDropDownButton>(main, "ButtonConnect");
                 connect.DropDownItems[connect.DropDownItems.Count - 1].PerformClick();
-                Assert.True(Network.Exists("Local"));
-                Assert.Equal("Local", connect.DropDownItems[0].Text);
+                Assert.True(Network.Exists("My Net"));
+                Assert.Equal("My Net", connect.DropDownItems[0].Text);
             }
             finally
             {

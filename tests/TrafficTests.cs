@@ -25,6 +25,9 @@ namespace Nirc.Tests
                     Assert.True(Env.Pump(delegate { return Env.Query(client, peer.Nick) != null; }));
                     Assert.Contains("&lt;" + peer.Nick + "&gt; hi &lt;b&gt;all&lt;/b&gt;", Env.Html(Env.Chan(client, chan)));
                     Assert.Contains("&lt;" + peer.Nick + "&gt; psst", Env.Html(Env.Query(client, peer.Nick)));
+                    peer.Send("QUIT :bye");
+                    Assert.True(Env.Pump(delegate { return Env.Members(Env.Chan(client, chan)).Count == 1; }));
+                    Assert.Contains("* " + peer.Nick + " quit", Env.Html(Env.Chan(client, chan)));
                 }
                 finally
                 {

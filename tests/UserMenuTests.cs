@@ -33,6 +33,11 @@ namespace Nirc.Tests
                     Click(list, "Ban");
                     peer.WaitFor("MODE " + chan + " +b " + peer.Nick + "!*@*");
 
+                    list.SelectedItems.Clear();
+                    Env.Call(list, "OnMouseClick", new MouseEventArgs(MouseButtons.Right, 1, 1, 1, 0));
+                    Env.Call(list, "OnMouseDoubleClick", new MouseEventArgs(MouseButtons.Left, 2, 1, 1, 0));
+                    Assert.Null(Env.Query(client, peer.Nick));
+                    list.FindItemWithText(peer.Nick).Selected = true;
                     Env.Call(list, "OnMouseDoubleClick", new MouseEventArgs(MouseButtons.Left, 2, 1, 1, 0));
                     Assert.True(Env.Pump(delegate { return Env.Query(client, peer.Nick) != null; }));
                 }
@@ -56,10 +61,19 @@ namespace Nirc.Tests
                     WindowChan w = Env.Chan(Env.Joined(main, chan), chan);
                     Assert.True(Env.Pump(delegate { return w.Me.Type == UserType.Op; }));
                     peer.Join(chan);
-                    string renamed = Env.Unique("r");
-                    peer.Send("NICK " + renamed);
                     ListView list = Env.Field<ListView>(w, "_list");
-                    Assert.True(Env.Pump(delegate { return list.FindItemWithText(renamed) != null; }));
+                    string renamed;
+                    // The member renamed to another's nick and more keeps its place when that other leaves.
+                    using (Peer other = new Peer(Env.Unique("r")))
+                    {
+                        other.Join(chan);
+                        renamed = other.Nick + "x";
+                        peer.Send("NICK " + renamed);
+                        Assert.True(Env.Pump(delegate { return list.FindItemWithText(renamed) != null; }));
+                        other.Send("PART " + chan);
+                        Assert.True(Env.Pump(delegate { return Env.Members(w).Count == 2; }));
+                    }
+                    Assert.NotNull(list.FindItemWithText(renamed));
                     list.FindItemWithText(renamed).Selected = true;
                     Click(list, "Op");
                     peer.WaitFor("MODE " + chan + " +o " + renamed);

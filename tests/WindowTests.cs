@@ -1,4 +1,5 @@
 using System.IO;
+using System.Windows.Forms;
 using Nirc.UI;
 using Xunit;
 
@@ -36,7 +37,14 @@ namespace Nirc.Tests
         {
             string dir = Env.Start(Env.Profile("Local", Env.Unique("n"), "Real Name", null));
             Main main = Env.Open();
-            Env.Connect(main, "Local");
+            Client client = Env.Connect(main, "Local");
+            // Only the user's own close is refused by the status window.
+            FormClosingEventArgs exit = new FormClosingEventArgs(CloseReason.ApplicationExitCall, false);
+            FormClosingEventArgs user = new FormClosingEventArgs(CloseReason.UserClosing, false);
+            Env.Call(client.Status, "Form_FormClosing", client.Status.Form, exit);
+            Env.Call(client.Status, "Form_FormClosing", client.Status.Form, user);
+            Assert.False(exit.Cancel);
+            Assert.True(user.Cancel);
             main.Close();
             Assert.Contains("<Connected>4</Connected>", File.ReadAllText(dir + Data.Path.NetworkFile));
         }

@@ -128,8 +128,8 @@ namespace Nirc.Data
         }
 
         /// <summary>
-        /// Why a profile may not take this name, or null when it may. The name becomes an XML
-        /// element name in Network.Save. A rename may keep its own name in another case.
+        /// Why a profile may not take this name, or null when it may. A rename may keep its own name
+        /// in another case.
         /// </summary>
         private string Refuse(string name, string old)
         {
@@ -140,16 +140,6 @@ namespace Nirc.Data
             if (Network.Exists(name) && (old == null || !name.Equals(old, StringComparison.OrdinalIgnoreCase)))
             {
                 return "A network named \"" + name + "\" already exists.";
-            }
-            // VerifyName lets "a:b" through, but CreateElement reads it as prefix "a" and the file
-            // then holds only "b"; VerifyNCName also refuses the colon.
-            try
-            {
-                System.Xml.XmlConvert.VerifyNCName(name);
-            }
-            catch (System.Xml.XmlException)
-            {
-                return "\"" + name + "\" cannot be saved: use letters, digits, '_', '-' or '.', starting with a letter or '_'.";
             }
             return null;
         }

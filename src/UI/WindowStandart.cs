@@ -182,7 +182,7 @@ namespace Nirc.UI
         #region Form
         private void Form_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (CloseAble)
+            if (CloseAble || e.CloseReason != CloseReason.UserClosing)
             {
                 e.Cancel = false;
             }

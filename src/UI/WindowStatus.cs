@@ -37,6 +37,7 @@ namespace Nirc.UI
 
         public void OverClose()
         {
+            CloseAble = true;
             this.Form.Close();
         }
         #endregion públicmethods

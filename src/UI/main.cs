@@ -46,6 +46,7 @@ namespace Nirc.UI {
     }
 
     public void Close() {
+      if (_irc.IsConnected) _irc.Disconnect();
       if (tWorker != null) tWorker.Abort();
     }
 
@@ -79,13 +80,13 @@ namespace Nirc.UI {
     }
 
     public void CloseOther() {
-      // close chans
+      // close chans; a closed window leaves the holder, so the loops run backwards
       if (_holder.Chan.Count > 0) {
-        for (int i = 0; i < _holder.Chan.Count; i++) _holder.Chan[i].Close();
+        for (int i = _holder.Chan.Count - 1; i >= 0; i--) _holder.Chan[i].Close();
       }
       // close queries
       if (_holder.Query.Count > 0) {
-        for (int i = 0; i < _holder.Query.Count; i++) _holder.Query[i].Close();
+        for (int i = _holder.Query.Count - 1; i >= 0; i--) _holder.Query[i].Close();
       }
     }
 
@@ -568,12 +569,14 @@ namespace Nirc.UI {
     }
 
     /// <summary>
-    /// Each entry of QuitMessage is treated as a channel name; every one gets the quit line and
-    /// loses the nick from its list.
+    /// Each channel the library still holds the user in gets the quit line and loses the nick from
+    /// its list.
     /// </summary>
     private void _irc_OnQuit(object sender, Meebey.SmartIrc4net.QuitEventArgs e) {
       if (e.Who == _irc.Nickname) return;
-      foreach (String chan in e.QuitMessage) {
+      Meebey.SmartIrc4net.IrcUser u = _irc.GetIrcUser(e.Who);
+      if (u == null) return;
+      foreach (String chan in u.JoinedChannels) {
         String msg = Nirc.Data.iText.OnQuit(e.Who);
         WindowWrite(chan, msg);
         WindowListRem(chan, e.Who);
@@ -659,11 +662,13 @@ namespace Nirc.UI {
     }
 
     /// <summary>
-    /// Connects to the server typed, on the profile's port. A new thread starts even if one is
-    /// already running.
+    /// Connects to the server typed, on the profile's port. The windows of the previous connection
+    /// close and an open connection ends first, so its thread's read loop returns.
     /// </summary>
     private void w_OnServer(string server) {
       _server = server;
+      CloseOther();
+      if (_irc.IsConnected) _irc.Disconnect();
       Connect();
     }
 

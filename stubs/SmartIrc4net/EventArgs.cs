@@ -192,19 +192,14 @@ namespace Meebey.SmartIrc4net
         public string NewTopic { get; }
     }
 
-    /// <summary>
-    /// QuitMessage holds the names of the channels the user was in with us, not the quit text.
-    /// </summary>
     public class QuitEventArgs : IrcEventArgs
     {
-        internal QuitEventArgs(IrcMessageData data, string who, string[] quitMessage) : base(data)
+        internal QuitEventArgs(IrcMessageData data, string who) : base(data)
         {
             Who = who;
-            QuitMessage = quitMessage;
         }
 
         public string Who { get; }
-        public string[] QuitMessage { get; }
     }
 
     public class ErrorEventArgs : IrcEventArgs

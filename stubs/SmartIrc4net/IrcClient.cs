@@ -530,7 +530,9 @@ namespace Meebey.SmartIrc4net
                     OnKick?.Invoke(this, new KickEventArgs(data, channel, who, whom));
                     break;
                 case "QUIT":
-                    OnQuit?.Invoke(this, new QuitEventArgs(data, who, ChannelsOf(nick, true)));
+                    // Dropped from its channels after the handlers, which may still ask for them.
+                    OnQuit?.Invoke(this, new QuitEventArgs(data, who));
+                    ChannelsOf(nick, true);
                     break;
                 case "NICK":
                     string newNick = Arg(args, 0);

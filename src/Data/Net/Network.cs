@@ -38,9 +38,8 @@ namespace Nirc.Data.Net
 								foreach (XmlNode net in node.ChildNodes)
 								{
 									// Each network is stored as an element named after the
-									// network, so the name must be a valid XML element name for
-									// Save to write it back.
-									string nodeName = net.Name;
+									// network, encoded by Save where the name is no valid XML name.
+									string nodeName = XmlConvert.DecodeName(net.Name);
 									objNet n = new objNet(nodeName);
 									if (node.HasChildNodes)
 									{
@@ -265,9 +264,9 @@ namespace Nirc.Data.Net
 
 				foreach (objNet net in _net)
 				{
-					// The element name is the network name itself. Read rebuilds the name from
-					// that element name.
-					XmlNode cNode = myXmlDocument.CreateElement(net.Name);
+					// The element name is the network name, encoded where it is no valid XML name.
+					// Read rebuilds the name from that element name.
+					XmlNode cNode = myXmlDocument.CreateElement(XmlConvert.EncodeLocalName(net.Name));
 
 					XmlNode servers = myXmlDocument.CreateElement("Serv");
 					XmlNode channels = myXmlDocument.CreateElement("Chan");
@@ -816,14 +815,13 @@ namespace Nirc.Data.Net
 		}
 
 		/// <summary>
-		/// Removing inside the loop shifts the later items down one place, so a match that directly
-		/// follows another match is skipped.
+		/// Removes every match; the loop runs backwards, so no match is skipped.
 		/// </summary>
 		public void Remove(string chan)
 		{
 			if (Exists(chan))
 			{
-				for (int i = 0; i < this.Count; i++)
+				for (int i = this.Count - 1; i >= 0; i--)
 					if (((objChan)List[i]).Chan.Equals(chan, StringComparison.OrdinalIgnoreCase))
 						this.RemoveAt(i);
 			}

@@ -70,6 +70,7 @@ namespace Nirc.UI.Controls
             {
                 ListViewItem item = new ListViewItem();
                 item.Text = usr.Nick;
+                item.Name = usr.Nick;
                 item.Tag = usr.Type;
 
                 switch (usr.Type)
@@ -134,7 +135,7 @@ namespace Nirc.UI.Controls
         {
             if (!InvokeRequired)
             {
-                ListViewItem item = FindItemWithText(nick);
+                ListViewItem item = Items[nick];
 
                 if (item != null)
                 {
@@ -150,11 +151,12 @@ namespace Nirc.UI.Controls
         {
             if (!InvokeRequired)
             {
-                ListViewItem item = FindItemWithText(nick);
+                ListViewItem item = Items[nick];
 
                 if (item != null)
                 {
                     item.Text = nock;
+                    item.Name = nock;
                     ((User)item.Tag).Nick = nock;
                 }
             }
@@ -179,7 +181,7 @@ namespace Nirc.UI.Controls
         {
             if (!InvokeRequired)
             {
-                ListViewItem item = FindItemWithText(nick);
+                ListViewItem item = Items[nick];
                 if (item != null)
                 {
                     Items.Remove(item);
@@ -207,7 +209,7 @@ namespace Nirc.UI.Controls
 
         private void ListControl_MouseClick(object sender, MouseEventArgs e)
         {
-            if (SelectedItems[0]!= null && e.Button == MouseButtons.Right)
+            if (SelectedItems.Count > 0 && e.Button == MouseButtons.Right)
             { 
                 _con = new ContextUser((User)SelectedItems[0].Tag, _me);
                 _con.Closed +=new ToolStripDropDownClosedEventHandler(_con_Closed);
@@ -227,7 +229,7 @@ namespace Nirc.UI.Controls
 
         private void ListControl_MouseDoubleClick(object sender, MouseEventArgs e)
         {
-            if (SelectedItems != null && SelectedItems[0] != null && e.Button == MouseButtons.Left)
+            if (SelectedItems != null && SelectedItems.Count > 0 && e.Button == MouseButtons.Left)
             {
                 fireActionQuery(SelectedItems[0].Text);
             }
