@@ -45,9 +45,13 @@ namespace Nirc.UI {
       init();
     }
 
+    /// <summary>
+    /// The thread is aborted before the connection ends: Mono can crash when it aborts a thread
+    /// whose read has just ended.
+    /// </summary>
     public void Close() {
-      if (_irc.IsConnected) _irc.Disconnect();
       if (tWorker != null) tWorker.Abort();
+      if (_irc.IsConnected) _irc.Disconnect();
     }
 
     public void Connect() {
