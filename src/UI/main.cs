@@ -66,7 +66,7 @@ namespace Nirc.UI {
     /// </summary>
     public void Disconnect() {
       if (_irc.IsConnected) {
-        _irc.Disconnect();
+        Close();
         fireOnDisconnected();
       }
       Dispose();
