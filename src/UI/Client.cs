@@ -188,7 +188,7 @@ namespace Nirc.UI {
       _irc.Listen();
     }
 
-    #region [obmak
+    #region [helpers]
 
     /// <summary>
     /// Invoked from the connected handler on the worker thread, so it re-posts itself through the
@@ -247,7 +247,7 @@ namespace Nirc.UI {
       set { _net = value; }
     }
 
-    #endregion [obmak
+    #endregion [helpers]
 
     public void WindowAdd(string name, WindowType type) {
       if (OnWindow != null) OnWindow(name, type);
@@ -540,7 +540,7 @@ namespace Nirc.UI {
       WindowWrite(e.Channel, msg);
     }
 
-    #endregion [end irc events]
+    #endregion [irc events]
 
     #region [status events]
 
@@ -601,7 +601,7 @@ namespace Nirc.UI {
 
     #endregion [error events]
 
-    #region [winow events]
+    #region [window events]
 
     /// <summary>
     /// Text typed into a window is sent only while connected and registered. A name starting with
@@ -773,7 +773,7 @@ namespace Nirc.UI {
       }
     }
 
-    #endregion [winow events]
+    #endregion [window events]
 
     #region [login events]
 
@@ -793,7 +793,7 @@ namespace Nirc.UI {
     public event eOnConnected OnConnected;
     public event eOnDisconnected OnDisconnected;
 
-    #region [fireConnect
+    #region [fireConnect]
 
     /// <summary>
     /// Raised from the worker thread, so subscribers are always called on the UI thread by

@@ -21,14 +21,14 @@ namespace Nirc.UI
 
         private bool _active;  // Is this windows active to determine highlight-status        
 
-        #region Protected Fields
+        #region Properties
         public Form Form { get { return _form; } set { _form = value; } }
         public bool Active { get { return _active; } set { _active = value; } }
         public WebControl Web { get { return _web; } set { _web = value; } }
         public TextControl Text { get { return _text; } set { _text = value; } }
         public SplitContainer Split { get { return _split; } set { _split = value; } }
         public ToolStripButton Button { get { return _button; } set { _button = value; } }
-        #endregion Protected Fields
+        #endregion Properties
 
         #region Constructor
         public WindowStandart()
@@ -228,7 +228,7 @@ namespace Nirc.UI
             _text.Focus();
         }
 
-        #region  es
+        #region Events
         #region onText
         public delegate void eOnText(MessageData msg);
         private eOnText _eOnText;
@@ -334,7 +334,7 @@ namespace Nirc.UI
             remove { _eOnClose -= value; }
         }
         #endregion onClose
-        #endregion  es
+        #endregion Events
 
         #endregion Eventhandling
         #endregion init

@@ -18,7 +18,7 @@ namespace Nirc.UI
             Write(iText.OnText('\x002'+"/join #nirc "+'\x002'+" < Joins a Channel"));
         }
         
-        #region públicmethods
+        #region public methods
 
         public void ConNo()
         {
@@ -40,6 +40,6 @@ namespace Nirc.UI
             CloseAble = true;
             this.Form.Close();
         }
-        #endregion públicmethods
+        #endregion public methods
     }
 }
