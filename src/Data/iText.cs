@@ -35,9 +35,9 @@ namespace Nirc.Data
             return Line("quit", "* " + Format(who) + " quit");
         }
 
-        public static string OnNickChange(string nick, string nock)
+        public static string OnNickChange(string nick, string newNick)
         {
-            return Line("nick", "* " + Format(nick) + " is now known as " + Format(nock));
+            return Line("nick", "* " + Format(nick) + " is now known as " + Format(newNick));
         }
 
         public static string OnTopic(string topic)

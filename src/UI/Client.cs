@@ -349,8 +349,8 @@ namespace Nirc.UI {
       _holder.ListRem(name, nick);
     }
 
-    public void WindowListRen(string name, string nick, string nock) {
-      _holder.ListRen(name, nick, nock);
+    public void WindowListRen(string name, string nick, string newNick) {
+      _holder.ListRen(name, nick, newNick);
     }
 
     public void WindowListFill(string name, string[] nicklist) {
@@ -905,8 +905,8 @@ namespace Nirc.UI {
       _chan[name].ListRem(nick);
     }
 
-    public void ListRen(string name, string nick, string nock) {
-      _chan[name].ListRen(nick, nock);
+    public void ListRen(string name, string nick, string newNick) {
+      _chan[name].ListRen(nick, newNick);
     }
 
     public void ListFill(string name, string[] nicklist) {

@@ -59,9 +59,9 @@ namespace Nirc.UI
             _list.ListRem(nick);
         }
 
-        public void ListRen(string nick, string nock)
+        public void ListRen(string nick, string newNick)
         {
-            _list.ListRen(nick, nock);
+            _list.ListRen(nick, newNick);
         }
 
         public void ListFill(string[] nicklist)

@@ -146,8 +146,8 @@ namespace Nirc.UI.Controls
                 this.Invoke(new invListRem(ListRem), new object[] { nick });
         }
 
-        private delegate void invListRen(string nick, string nock);
-        public void ListRen(string nick, string nock)
+        private delegate void invListRen(string nick, string newNick);
+        public void ListRen(string nick, string newNick)
         {
             if (!InvokeRequired)
             {
@@ -155,13 +155,13 @@ namespace Nirc.UI.Controls
 
                 if (item != null)
                 {
-                    item.Text = nock;
-                    item.Name = nock;
-                    ((User)item.Tag).Nick = nock;
+                    item.Text = newNick;
+                    item.Name = newNick;
+                    ((User)item.Tag).Nick = newNick;
                 }
             }
             else
-                this.Invoke(new invListRen(ListRen), new object[] { nick, nock });
+                this.Invoke(new invListRen(ListRen), new object[] { nick, newNick });
         }
 
         public void ListFill(string[] nicklist)
