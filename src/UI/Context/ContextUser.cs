@@ -10,7 +10,7 @@ namespace Nirc.UI.Context
     /// </summary>
     public class ContextUser : ContextMenuStrip
     {
-        private User _nick;
+        private User _user;
         private User _me;
 
         private ToolStripMenuItem _who;
@@ -43,9 +43,9 @@ namespace Nirc.UI.Context
         /// Both users must be non-null. The item set is fixed at construction, so build a new menu
         /// for each right-click.
         /// </summary>
-        public ContextUser(User nick, User me)
+        public ContextUser(User user, User me)
         {
-            _nick = nick;
+            _user = user;
             _me = me;
             initAll();
         }
@@ -72,7 +72,7 @@ namespace Nirc.UI.Context
         private void initInfo()
         {
             // A disabled header that shows whose menu this is. It cannot be clicked.
-            _who = new ToolStripMenuItem(_nick.Nick, Nirc.Data.Theme.Theme.Image.Query);
+            _who = new ToolStripMenuItem(_user.Nick, Nirc.Data.Theme.Theme.Image.Query);
             _who.Enabled = false;
             _whois = new ToolStripMenuItem("Whois");
             _notify = new ToolStripMenuItem("Notify", Nirc.Data.Theme.Theme.Image.Notify);
@@ -127,7 +127,7 @@ namespace Nirc.UI.Context
                 // Each state gets one grant-or-revoke item per right, e.g. an Op member shows Deop
                 // and Voice. Any other type adds nothing here, leaving just the separator, Kick
                 // and Ban.
-                switch (_nick.Type)
+                switch (_user.Type)
                 {
                     case UserType.OpVoice:
                         {
@@ -245,7 +245,7 @@ namespace Nirc.UI.Context
         {
             if(OnAction != null)
             {
-                OnAction(_nick.Nick, action);
+                OnAction(_user.Nick, action);
             }
         }
     }

@@ -10,9 +10,9 @@ namespace Nirc.UI.Controls
     public class ListControl : ListView
     {
         private ListViewGroup _op;
-        private ListViewGroup _vo;
-        private ListViewGroup _re;
-        private ColumnHeader _co;
+        private ListViewGroup _voice;
+        private ListViewGroup _regular;
+        private ColumnHeader _column;
         private ContextUser _con;
         private User _me;
 
@@ -26,22 +26,22 @@ namespace Nirc.UI.Controls
         private void init()
         {
             _op = new ListViewGroup("@", "Op");
-            _vo = new ListViewGroup("+", "Voice");
-            _re = new ListViewGroup("", "Regular");
+            _voice = new ListViewGroup("+", "Voice");
+            _regular = new ListViewGroup("", "Regular");
 
-            _co = new ColumnHeader();
-            _co.AutoResize(ColumnHeaderAutoResizeStyle.ColumnContent);
+            _column = new ColumnHeader();
+            _column.AutoResize(ColumnHeaderAutoResizeStyle.ColumnContent);
 
             this.Alignment = ListViewAlignment.Default;
             this.AllowColumnReorder = false;
             this.AllowDrop = false;
             this.AutoArrange = true;
             this.CheckBoxes = false;
-            this.Columns.Add(_co);
+            this.Columns.Add(_column);
             this.Dock = DockStyle.Fill;
             this.Groups.Add(_op);
-            this.Groups.Add(_vo);
-            this.Groups.Add(_re);
+            this.Groups.Add(_voice);
+            this.Groups.Add(_regular);
             this.FullRowSelect = true;
             this.GridLines = false;
             this.HeaderStyle = ColumnHeaderStyle.None;
@@ -76,11 +76,11 @@ namespace Nirc.UI.Controls
                 switch (usr.Type)
                 {
                     case UserType.Regular:
-                        item.Group = _re;
+                        item.Group = _regular;
                         item.ForeColor = Color.Empty;
                         break;
                     case UserType.Voice:
-                        item.Group = _vo;
+                        item.Group = _voice;
                         item.ForeColor = Color.Orange;
                         break;
                     case UserType.Op:
@@ -116,7 +116,7 @@ namespace Nirc.UI.Controls
                 this.Invoke(new invListAdd(ListAdd), new object[] {usr});
         }
 
-        private delegate void invListAdd2(string nick);
+        private delegate void invListAddNick(string nick);
         public void ListAdd(string nick)
         {
             if (!InvokeRequired)
@@ -127,7 +127,7 @@ namespace Nirc.UI.Controls
                 }
             }
             else
-                this.Invoke(new invListAdd2(ListAdd), new object[] { nick });
+                this.Invoke(new invListAddNick(ListAdd), new object[] { nick });
         }
 
         private delegate void invListRem(string nick);
@@ -196,7 +196,7 @@ namespace Nirc.UI.Controls
         {
             if (this.Created)
             {
-                _co.Width = this.ClientRectangle.Width;
+                _column.Width = this.ClientRectangle.Width;
             }
         }
         #endregion
