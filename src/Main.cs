@@ -1,13 +1,11 @@
 using System;
 using System.Windows.Forms;
-using System.Net.Sockets;
 using System.Threading;
 namespace Nirc
 {
     public partial class Main : Form
     {
         UI.Client active;
-        Thread d;
         UI.Forms.ConfChan _confChan;
         Data.ConfNet _confNet;
 
@@ -79,8 +77,7 @@ namespace Nirc
                 active.Dispose();
                 active = null;
             }
-            Data.Net.objNet Net = Data.Net.Network.GetNet(name);
-            active = new UI.Client(Net);
+            active = new UI.Client(Data.Net.Network.GetNet(name));
 
             // MdiParent must be set before Show so the status window opens inside the main window
             // rather than as a top-level form.
@@ -142,7 +139,7 @@ namespace Nirc
         private void UpdateFav(string net)
         {
             ButtonChan.DropDownItems.Clear();
-            bool f = false;
+            bool hasNetChans = false;
             ToolStripMenuItem it;
             // If the network does not exist, only the global submenu is built, or nothing at all
             // when there are no global favourites.
@@ -150,7 +147,7 @@ namespace Nirc
             {
                 foreach (Data.Net.objChan v in Data.Net.Network.GetNet(net).Chan)
                 {
-                    f = true;
+                    hasNetChans = true;
                     it = new ToolStripMenuItem(v.Chan, Data.Theme.Theme.Image.Chan);
                     it.Click += new System.EventHandler(Channel_Click);
                     ButtonChan.DropDownItems.Add(it);
@@ -158,7 +155,7 @@ namespace Nirc
             }
             // The separator is added only when both the network list and the global list have
             // entries, so it never sits at the top or bottom alone.
-            if (f && Data.Net.Network.Chan.Count > 0)
+            if (hasNetChans && Data.Net.Network.Chan.Count > 0)
             {
                 ToolStripSeparator _sep = new ToolStripSeparator();
                 ButtonChan.DropDownItems.Add(_sep);
@@ -322,12 +319,11 @@ namespace Nirc
         {
             try
             {
-                invCreate invf = new invCreate(Create);
                 // Invoke runs Create on the thread that owns this form and blocks until it
                 // returns, so SwitchBarAdd inside Create sees InvokeRequired as false and the
                 // button is added. Any exception, including one thrown by Create, is swallowed
                 // here.
-                Invoke(invf, new object[] { name, type });
+                Invoke(new invCreate(Create), new object[] { name, type });
             }
             catch 
             {

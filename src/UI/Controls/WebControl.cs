@@ -32,7 +32,7 @@ namespace Nirc.UI.Controls
 
         private delegate void invWrite(string text);
 
-        private int curLine = new int();
+        private int curLine;
         private bool _autoScroll = true;
         private bool _color = true;
 
@@ -71,8 +71,7 @@ namespace Nirc.UI.Controls
             }
             else
             {
-                invWrite inv = new invWrite(Write);
-                this.Invoke(inv, new object[] { text });
+                this.Invoke(new invWrite(Write), new object[] { text });
             }
         }
         #endregion WriteFunction
