@@ -96,11 +96,10 @@ namespace Nirc.Data.Net
 																objChan c = new objChan();
 																foreach (XmlNode conf in chanNode.ChildNodes)
 																{
-																	string n2 = conf.Name;
 																	string v = null;
 																	if (conf.HasChildNodes && conf.FirstChild.Value != null)
 																		v = conf.FirstChild.Value;
-																	switch (n2)
+																	switch (conf.Name)
 																	{
 																		case "Chan":
 																			c.Chan = v;
@@ -128,11 +127,10 @@ namespace Nirc.Data.Net
 														objConf c = new objConf();
 														foreach (XmlNode conf in subnode.ChildNodes)
 														{
-															string n2 = conf.Name;
 															string v = null;
 															if (conf.HasChildNodes && conf.FirstChild.Value != null)
 																v = conf.FirstChild.Value;
-															switch (n2)
+															switch (conf.Name)
 															{
 																case "Nick":
 																	c.Nick = v;
@@ -177,13 +175,12 @@ namespace Nirc.Data.Net
 														objStat s = new objStat();
 														foreach (XmlNode stat in subnode.ChildNodes)
 														{
-															string n2 = stat.Name;
 															// Starts as "" rather than null so that a missing
 															// count goes through int.Parse and falls back to 0.
 															string v = "";
 															if (stat.HasChildNodes && stat.FirstChild.Value != null)
 																v = stat.FirstChild.Value;
-															switch (n2)
+															switch (stat.Name)
 															{
 																case "Connected":
 																	try
@@ -209,18 +206,17 @@ namespace Nirc.Data.Net
 							case "Chan":
 								if (node.HasChildNodes)
 								{
-									foreach (XmlNode chand in node.ChildNodes)
+									foreach (XmlNode chanNode in node.ChildNodes)
 									{
 										objChan c = new objChan();
-										if (chand.HasChildNodes)
+										if (chanNode.HasChildNodes)
 										{
-											foreach (XmlNode conf in chand.ChildNodes)
+											foreach (XmlNode conf in chanNode.ChildNodes)
 											{
-												string n = conf.Name;
 												string v = null;
 												if (conf.HasChildNodes && conf.FirstChild.Value != null)
 													v = conf.FirstChild.Value;
-												switch (n)
+												switch (conf.Name)
 												{
 													case "Chan":
 														c.Chan = v;
@@ -469,26 +465,26 @@ namespace Nirc.Data.Net
 			{
 				if (_net.Count > 0 || _chan.Count > 0)
 				{
-					int j = 0;
+					int count = 0;
 					for (int i = 0; i < _net.Count; i++)
-						j += _net[i].Chan.Count;
-					j += _chan.Count;
-					if (j > 0)
+						count += _net[i].Chan.Count;
+					count += _chan.Count;
+					if (count > 0)
 					{
-						objChan[] chName = new objChan[j];
+						objChan[] chans = new objChan[count];
 						int k = 0;
 						for (int i = 0; i < _net.Count; i++)
-							for (int j2 = 0; j2 < _net[i].Chan.Count; j2++)
+							for (int j = 0; j < _net[i].Chan.Count; j++)
 							{
-								chName[k] = _net[i].Chan[j2];
+								chans[k] = _net[i].Chan[j];
 								k++;
 							}
 						for (int i = 0; i < _chan.Count; i++)
 						{
-							chName[k] = _chan[i];
+							chans[k] = _chan[i];
 							k++;
 						}
-						return chName;
+						return chans;
 					}
 				}
 				return null;
@@ -544,9 +540,9 @@ namespace Nirc.Data.Net
 				if (_serv.Count > 0)
 				{
 					Random r = new Random();
-					objServ a = _serv[r.Next(0, _serv.Count)];
-					if (a != null)
-						return a.Host;
+					objServ server = _serv[r.Next(0, _serv.Count)];
+					if (server != null)
+						return server.Host;
 					return null;
 				}
 				return null;
@@ -563,11 +559,11 @@ namespace Nirc.Data.Net
 			{
 				if (_serv.Count > 0)
 				{
-					objServ a = _serv[0];
-					if (a != null)
+					objServ server = _serv[0];
+					if (server != null)
 					{
 						int p;
-						int.TryParse(a.Port, out p);
+						int.TryParse(server.Port, out p);
 						if (p > 0)
 							return p;
 						return 6667;
