@@ -262,7 +262,7 @@ namespace Nirc.Data.Net
 				{
 					// The element name is the network name, encoded where it is no valid XML name.
 					// Read rebuilds the name from that element name.
-					XmlNode cNode = myXmlDocument.CreateElement(XmlConvert.EncodeLocalName(net.Name));
+					XmlNode netNode = myXmlDocument.CreateElement(XmlConvert.EncodeLocalName(net.Name));
 
 					XmlNode servers = myXmlDocument.CreateElement("Serv");
 					XmlNode channels = myXmlDocument.CreateElement("Chan");
@@ -277,25 +277,25 @@ namespace Nirc.Data.Net
 						{
 							// Element names "n0", "n1" and so on only keep entries apart. Read
 							// ignores them, so gaps left by skipped entries do no harm.
-							XmlNode ServNode = myXmlDocument.CreateElement("n" + i);
+							XmlNode entryNode = myXmlDocument.CreateElement("n" + i);
 
-							XmlNode HostNode = myXmlDocument.CreateElement("Host");
-							HostNode.AppendChild(myXmlDocument.CreateTextNode(net.Serv[i].Host));
-							ServNode.AppendChild(HostNode);
+							XmlNode valueNode = myXmlDocument.CreateElement("Host");
+							valueNode.AppendChild(myXmlDocument.CreateTextNode(net.Serv[i].Host));
+							entryNode.AppendChild(valueNode);
 
-							HostNode = myXmlDocument.CreateElement("Port");
-							HostNode.AppendChild(myXmlDocument.CreateTextNode(net.Serv[i].Port));
-							ServNode.AppendChild(HostNode);
+							valueNode = myXmlDocument.CreateElement("Port");
+							valueNode.AppendChild(myXmlDocument.CreateTextNode(net.Serv[i].Port));
+							entryNode.AppendChild(valueNode);
 
-							HostNode = myXmlDocument.CreateElement("User");
-							HostNode.AppendChild(myXmlDocument.CreateTextNode(net.Serv[i].User));
-							ServNode.AppendChild(HostNode);
+							valueNode = myXmlDocument.CreateElement("User");
+							valueNode.AppendChild(myXmlDocument.CreateTextNode(net.Serv[i].User));
+							entryNode.AppendChild(valueNode);
 
-							HostNode = myXmlDocument.CreateElement("Pass");
-							HostNode.AppendChild(myXmlDocument.CreateTextNode(net.Serv[i].Pass));
-							ServNode.AppendChild(HostNode);
+							valueNode = myXmlDocument.CreateElement("Pass");
+							valueNode.AppendChild(myXmlDocument.CreateTextNode(net.Serv[i].Pass));
+							entryNode.AppendChild(valueNode);
 
-							servers.AppendChild(ServNode);
+							servers.AppendChild(entryNode);
 						}
 					}
 
@@ -304,57 +304,57 @@ namespace Nirc.Data.Net
 						objChan chan = net.Chan[i];
 						if (chan.Chan != null && chan.Chan != "")
 						{
-							XmlNode ServNode = myXmlDocument.CreateElement("n" + i);
+							XmlNode entryNode = myXmlDocument.CreateElement("n" + i);
 
-							XmlNode HostNode = myXmlDocument.CreateElement("Chan");
-							HostNode.AppendChild(myXmlDocument.CreateTextNode(chan.Chan));
-							ServNode.AppendChild(HostNode);
+							XmlNode valueNode = myXmlDocument.CreateElement("Chan");
+							valueNode.AppendChild(myXmlDocument.CreateTextNode(chan.Chan));
+							entryNode.AppendChild(valueNode);
 
-							HostNode = myXmlDocument.CreateElement("Auto");
-							HostNode.AppendChild(myXmlDocument.CreateTextNode(chan.AutoJoin.ToString()));
-							ServNode.AppendChild(HostNode);
+							valueNode = myXmlDocument.CreateElement("Auto");
+							valueNode.AppendChild(myXmlDocument.CreateTextNode(chan.AutoJoin.ToString()));
+							entryNode.AppendChild(valueNode);
 
-							channels.AppendChild(ServNode);
+							channels.AppendChild(entryNode);
 						}
 					}
 
-					XmlNode cUpdated = myXmlDocument.CreateElement("Nick");
-					cUpdated.AppendChild(myXmlDocument.CreateTextNode(net.Conf.Nick));
-					configs.AppendChild(cUpdated);
+					XmlNode confNode = myXmlDocument.CreateElement("Nick");
+					confNode.AppendChild(myXmlDocument.CreateTextNode(net.Conf.Nick));
+					configs.AppendChild(confNode);
 
-					cUpdated = myXmlDocument.CreateElement("Nock");
-					cUpdated.AppendChild(myXmlDocument.CreateTextNode(net.Conf.Nock));
-					configs.AppendChild(cUpdated);
+					confNode = myXmlDocument.CreateElement("Nock");
+					confNode.AppendChild(myXmlDocument.CreateTextNode(net.Conf.Nock));
+					configs.AppendChild(confNode);
 
-					cUpdated = myXmlDocument.CreateElement("Name");
-					cUpdated.AppendChild(myXmlDocument.CreateTextNode(net.Conf.Name));
-					configs.AppendChild(cUpdated);
+					confNode = myXmlDocument.CreateElement("Name");
+					confNode.AppendChild(myXmlDocument.CreateTextNode(net.Conf.Name));
+					configs.AppendChild(confNode);
 
-					cUpdated = myXmlDocument.CreateElement("Port");
-					cUpdated.AppendChild(myXmlDocument.CreateTextNode(net.Conf.Port));
-					configs.AppendChild(cUpdated);
+					confNode = myXmlDocument.CreateElement("Port");
+					confNode.AppendChild(myXmlDocument.CreateTextNode(net.Conf.Port));
+					configs.AppendChild(confNode);
 
-					cUpdated = myXmlDocument.CreateElement("HideJoin");
+					confNode = myXmlDocument.CreateElement("HideJoin");
 					// Writes the network's HideJoin and HidePart properties, which forward to
 					// Conf, so the result is the same as writing Conf's values directly.
-					cUpdated.AppendChild(myXmlDocument.CreateTextNode(net.HideJoin.ToString()));
-					configs.AppendChild(cUpdated);
+					confNode.AppendChild(myXmlDocument.CreateTextNode(net.HideJoin.ToString()));
+					configs.AppendChild(confNode);
 
-					cUpdated = myXmlDocument.CreateElement("HidePart");
-					cUpdated.AppendChild(myXmlDocument.CreateTextNode(net.HidePart.ToString()));
-					configs.AppendChild(cUpdated);
+					confNode = myXmlDocument.CreateElement("HidePart");
+					confNode.AppendChild(myXmlDocument.CreateTextNode(net.HidePart.ToString()));
+					configs.AppendChild(confNode);
 
 					// Stats
 					XmlNode cConnected = myXmlDocument.CreateElement("Connected");
 					cConnected.AppendChild(myXmlDocument.CreateTextNode(net.Stat.Connected.ToString()));
 					stats.AppendChild(cConnected);
 
-					cNode.AppendChild(servers);
-					cNode.AppendChild(channels);
-					cNode.AppendChild(configs);
-					cNode.AppendChild(stats);
+					netNode.AppendChild(servers);
+					netNode.AppendChild(channels);
+					netNode.AppendChild(configs);
+					netNode.AppendChild(stats);
 
-					networks.AppendChild(cNode);
+					networks.AppendChild(netNode);
 					// Appending an element that is already attached moves it rather than copying
 					// it, so the "Networks" element appears only once under the root.
 					root.AppendChild(networks);
@@ -368,17 +368,17 @@ namespace Nirc.Data.Net
 					objChan chan = _chan[i];
 					if (chan.Chan != null && chan.Chan != "")
 					{
-						XmlNode ServNode = myXmlDocument.CreateElement("n" + i);
+						XmlNode entryNode = myXmlDocument.CreateElement("n" + i);
 
-						XmlNode HostNode = myXmlDocument.CreateElement("Chan");
-						HostNode.AppendChild(myXmlDocument.CreateTextNode(chan.Chan));
-						ServNode.AppendChild(HostNode);
+						XmlNode valueNode = myXmlDocument.CreateElement("Chan");
+						valueNode.AppendChild(myXmlDocument.CreateTextNode(chan.Chan));
+						entryNode.AppendChild(valueNode);
 
-						HostNode = myXmlDocument.CreateElement("Auto");
-						HostNode.AppendChild(myXmlDocument.CreateTextNode(chan.AutoJoin.ToString()));
-						ServNode.AppendChild(HostNode);
+						valueNode = myXmlDocument.CreateElement("Auto");
+						valueNode.AppendChild(myXmlDocument.CreateTextNode(chan.AutoJoin.ToString()));
+						entryNode.AppendChild(valueNode);
 
-						chanNodes.AppendChild(ServNode);
+						chanNodes.AppendChild(entryNode);
 					} // Chan
 				} // For loop
 				root.AppendChild(chanNodes);
