@@ -986,8 +986,8 @@ namespace Nirc.UI {
   }
 
   public class CollectionQuery : System.Collections.CollectionBase {
-    public void Add(WindowQuery chan) {
-      List.Add(chan);
+    public void Add(WindowQuery query) {
+      List.Add(query);
     }
 
     public WindowQuery this[int Index] {
